@@ -66,17 +66,19 @@ namespace SQLite加密视频文件解码
 
         private bool ReplaceText(string newKey)
         {
+            StreamReader sr = null;
+            StreamWriter sw = null;
             try
             {
                 string str2;
-                StreamReader sr = new StreamReader(AppDomain.CurrentDomain.BaseDirectory + "Config.ini", Encoding.UTF8);
+                sr = new StreamReader(AppDomain.CurrentDomain.BaseDirectory + "Config.ini", Encoding.UTF8);
                 var jsonStr = sr.ReadToEnd();
                 // Every occurrence of the current key text is replaced, anywhere in the file, not
                 // only in the key field.
                 str2 = jsonStr.Replace(nowKey, newKey);
 
 
-                StreamWriter sw = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + "Config.tmp", false, Encoding.UTF8);
+                sw = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + "Config.tmp", false, Encoding.UTF8);
                 sw.Write(str2);
                 sw.Flush();
                 sw.Close();
@@ -90,7 +92,20 @@ namespace SQLite加密视频文件解码
                 File.Delete(AppDomain.CurrentDomain.BaseDirectory + "Config.tmp");
                 return true;
             }
-            catch { return false; }
+            catch
+            {
+                // Neither file stays open when a step fails; closing one already closed does nothing,
+                // and a writer whose flush failed still releases its file before it throws again.
+                if (sr != null)
+                {
+                    sr.Close();
+                }
+                if (sw != null)
+                {
+                    try { sw.Close(); } catch { }
+                }
+                return false;
+            }
         }
 
 
