@@ -70,16 +70,15 @@ namespace SQLite加密视频文件解码
             StreamWriter sw = null;
             try
             {
-                string str2;
                 sr = new StreamReader(AppDomain.CurrentDomain.BaseDirectory + "Config.ini", Encoding.UTF8);
                 var jsonStr = sr.ReadToEnd();
                 // Every occurrence of the current key text is replaced, anywhere in the file, not
                 // only in the key field.
-                str2 = jsonStr.Replace(nowKey, newKey);
+                string newJsonStr = jsonStr.Replace(nowKey, newKey);
 
 
                 sw = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + "Config.tmp", false, Encoding.UTF8);
-                sw.Write(str2);
+                sw.Write(newJsonStr);
                 sw.Flush();
                 sw.Close();
                 // The reader must be closed before Config.ini is overwritten, or the copy fails on
